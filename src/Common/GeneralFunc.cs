@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Text;
 using System.Windows.Forms;
 using System.IO.Ports;
-using static UsbMassStorageDevice;
+using static Common.UsbMassStorageDevice;
 
 namespace Common
 {

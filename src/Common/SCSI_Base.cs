@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
 using SDK;
-using UsbMassStorageDevice;
+using static Common.UsbMassStorageDevice;
 
 namespace Common
 {
@@ -80,7 +80,7 @@ namespace Common
                 }
                 // pDataBuff is used in place, so the caller must keep it valid and large enough
                 // until the request completes.
-                StructurePoint.sptd.DataBuffer = (UInt32)(int)pDataBuff;
+                StructurePoint.sptd.DataBuffer = pDataBuff;
                 // The offset is counted from the start of the combined structure, so sense data
                 // lands in ucSenseBuf of the same buffer.
                 StructurePoint.sptd.SenseInfoOffset = (uint)(int)Marshal.OffsetOf(typeof(SCSI_PASS_THROUGH_DIRECT_WITH_BUFFER), "ucSenseBuf");

@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.InteropServices;
 
 namespace Common
@@ -17,7 +18,7 @@ namespace Common
 		public byte DataIn;
 		public uint DataTransferLength;
 		public uint TimeOutValue;
-		public uint DataBuffer;
+		public IntPtr DataBuffer;
 		public uint SenseInfoOffset;
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)] public byte[] Cdb;
 	}

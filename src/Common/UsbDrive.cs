@@ -26,6 +26,14 @@ namespace Common
 		public const byte SCSIOP_READ_CAPACITY = 0x25;
 		public const byte SCSIOP_READ = 0x28;
 		public const byte SCSIOP_WRITE = 0x2A;
+		/// <summary>
+		/// Vendor command carrying the SD lock/unlock data block: data out sets or clears the
+		/// password, data in returns one byte, nonzero when the card holds a password.
+		/// </summary>
+		public const byte SCSIOP_VENDOR_SD_LOCK_UNLOCK = 0xD4;
+
+		public const byte SD_SET_PWD = 0x01;
+		public const byte SD_CLR_PWD = 0x02;
 
 		private bool _Disposed;
 
@@ -161,6 +169,75 @@ namespace Common
 			catch (Exception)
 			{
 				throw;
+			}
+			finally
+			{
+				// Free memory
+				Marshal.FreeHGlobal(buffer_1);
+			}
+		}
+
+		//-----------------------------------------------------------------------------
+		// SetPassword()  Set the password of the SD card (ASCII, sent with its length).
+		//-----------------------------------------------------------------------------
+		public void SetPassword(string Password)
+		{
+			byte[] Pwd = System.Text.Encoding.ASCII.GetBytes(Password);
+			byte[] Block = new byte[2 + Pwd.Length];
+			Block[0] = SD_SET_PWD;
+			Block[1] = (byte)Pwd.Length;
+			Array.Copy(Pwd, 0, Block, 2, Pwd.Length);
+			SdLockUnlock(SCSI_IOCTL_DATA_OUT, Block);
+		}
+
+		//-----------------------------------------------------------------------------
+		// ClearPassword()  Clear the password of the SD card.
+		//-----------------------------------------------------------------------------
+		public void ClearPassword()
+		{
+			SdLockUnlock(SCSI_IOCTL_DATA_OUT, new Byte[] { SD_CLR_PWD, 0 });
+		}
+
+		//-----------------------------------------------------------------------------
+		// HasPassword()  Ask the SD card whether it holds a password.
+		//-----------------------------------------------------------------------------
+		public bool HasPassword()
+		{
+			return SdLockUnlock(SCSI_IOCTL_DATA_IN, new Byte[1])[0] != 0;
+		}
+
+		/// <summary>
+		/// Sends SCSIOP_VENDOR_SD_LOCK_UNLOCK with Block as its data, in the direction given, and
+		/// returns the data buffer afterwards.
+		/// </summary>
+		private Byte[] SdLockUnlock(byte Direction, Byte[] Block)
+		{
+			UInt32 uDataSize = 0;
+			UInt32 length = (UInt32)Marshal.SizeOf(default(SCSI_PASS_THROUGH_DIRECT_WITH_BUFFER));
+			uint ioctlCode = new SCSI_Base().IOCTL_SCSI_PASS_THROUGH_DIRECT;
+			UsbMassStorageDevice.CommandBlockWrapper cbw = new UsbMassStorageDevice.CommandBlockWrapper();
+			cbw.CommandBlock_16 = new Byte[16];
+			cbw.DataTransferLength = (UInt32)Block.Length;
+			cbw.Flags = Direction;
+			cbw.LUN = 0;
+			cbw.CommandBlockLength = CDB10GENERIC_LENGTH;
+			cbw.CommandBlock_16[0] = SCSIOP_VENDOR_SD_LOCK_UNLOCK;
+			Byte[] data = new Byte[512];
+			IntPtr buffer_1 = Marshal.AllocHGlobal(Block.Length);
+			SCSI_Base mySCSI = new SCSI_Base();
+
+			try
+			{
+				Marshal.Copy(Block, 0, buffer_1, Block.Length);
+				mySCSI.Init_scsi_struct(cbw, buffer_1, 2, ref data);
+
+				if (!mySCSI.Dev_io_ctl(_DiskHandle, ioctlCode, ref data, length, ref data, length, ref uDataSize, IntPtr.Zero))
+				{
+					throw new Exception("[Error] : The card refused the password command (error " + Marshal.GetLastWin32Error() + ").");
+				}
+
+				Marshal.Copy(buffer_1, Block, 0, Block.Length);
+				return Block;
 			}
 			finally
 			{

@@ -135,7 +135,7 @@ namespace Reader
                         {
                             // ReadCapacity is taken as a count of 512-byte sectors, e.g. 15523840
                             // × 512 = 7948206080 bytes.
-                            TotalBytes = MyDrive.ReadCapacity() * 512;
+                            TotalBytes = (UInt64)MyDrive.ReadCapacity() * 512;
                             _Available = true;
                         }
                     }
