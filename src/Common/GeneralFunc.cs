@@ -228,7 +228,7 @@ namespace Common
         {
             int vLen = SourceArray.Length;
 
-            if ((ulong)Position < (ulong)vLen)
+            if ((ulong)Position < (ulong)vLen * 8)
             {
                 uint nBitPos = Position % 8;
                

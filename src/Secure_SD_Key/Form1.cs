@@ -54,7 +54,7 @@ namespace Secure_SD_Key
         /// Lists the removable drives into ContextMenuStrip_Drive off the UI thread, and shows the
         /// menu afterwards when ShowMenu is set.
         /// </summary>
-        internal async Task DetectDrives(bool ShowMenu)
+        private async Task DetectDrives(bool ShowMenu)
         {
             Btn_Drive.Disabled = true;
             Btn_Drive.Text = "Detecting drives...";

@@ -60,9 +60,10 @@ namespace WinForm
                 {
                     while (!_StopWatch.IsCancellationRequested) // cancelled from outside
                     {
-                        // Invoke runs the check on the UI thread and waits for it. If the form's
-                        // handle is gone it throws, and the catch below ends the loop.
-                        Invoke(new MethodInvoker(() => { // Invoke is thread safe for main Thred/ Form
+                        // BeginInvoke queues the check on the UI thread without waiting for it, so
+                        // FormClosing's Wait never waits on a watcher that waits on the UI thread.
+                        // If the form's handle is gone it throws, and the catch below ends the loop.
+                        BeginInvoke(new MethodInvoker(() => { // BeginInvoke is thread safe for main Thred/ Form
                             // Placeholder text counts as empty. A box showing "Enter Password" or
                             // "Confirm Password" keeps OK disabled just like a blank one.
                             if ((TextBox_Password.Text == "Enter Password") || (TextBox_Password.Text.Length == 0) ||
