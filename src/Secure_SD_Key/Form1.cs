@@ -130,7 +130,7 @@ namespace Secure_SD_Key
             {
                 ShowOver(Dialog);
                 if (Dialog.Result)
-                    ShowOver(new StatusMsg(SetCardPassword(Dialog.Password)));
+                    ShowStatus(SetCardPassword(Dialog.Password));
             }
         }
 
@@ -140,13 +140,13 @@ namespace Secure_SD_Key
             {
                 ShowOver(Dialog);
                 if (Dialog.Result)
-                    ShowOver(new StatusMsg(ClearCardPassword()));
+                    ShowStatus(ClearCardPassword());
             }
         }
 
         private void Btn_Status_Click(object sender, EventArgs e)
         {
-            ShowOver(new StatusMsg(GetCardStatus()));
+            ShowStatus(GetCardStatus());
         }
 
         internal string SetCardPassword(string Password)
@@ -190,6 +190,14 @@ namespace Secure_SD_Key
         {
             Dialog.Location = new Point(Left + (Width - Dialog.Width) / 2, Top + (Height - Dialog.Height) / 2);
             Dialog.ShowDialog(this);
+        }
+
+        private void ShowStatus(string Message)
+        {
+            using (StatusMsg Status = new StatusMsg(Message))
+            {
+                ShowOver(Status);
+            }
         }
         #endregion Password
 
