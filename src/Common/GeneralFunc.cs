@@ -122,8 +122,8 @@ namespace Common
             {
                 string PackTmp = SourceData.ToString();
                 // Line breaks become spaces so that multi-line input splits the same way as
-                // single-line input.
-                PackTmp = PackTmp.Replace("\r\n", " ");
+                // single-line input, and trailing spaces are dropped.
+                PackTmp = PackTmp.Replace("\r\n", " ").TrimEnd(' ');
                 int start = Find_first_not_of(PackTmp, " ", 0);
                 if(start != -1) 
                 {
@@ -164,7 +164,7 @@ namespace Common
             try
             {
                 string PackTmp = SourceData;
-                PackTmp = PackTmp.Replace("\r\n", " ");
+                PackTmp = PackTmp.Replace("\r\n", " ").TrimEnd(' ');
                 int start = Find_first_not_of(PackTmp, " ", 0);
                 if (start != -1)
                 {
@@ -248,7 +248,7 @@ namespace Common
         public static bool IsWindows7Greater()
         {
             return Environment.OSVersion.Platform == PlatformID.Win32NT &&            //must on Windows2000 or greater NT-based OS
-                   Environment.OSVersion.Version.Major >= (int)6;//Vista is Version 6.0, Win7 is Version 6.1
+                   Environment.OSVersion.Version >= new Version(6, 1);//Vista is Version 6.0, Win7 is Version 6.1
         }
 
         /// <summary>

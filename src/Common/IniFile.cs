@@ -539,6 +539,8 @@ namespace Common
 
             }
 
+            file.Dispose();                                                                                             // close the file
+
             return;
         }
 

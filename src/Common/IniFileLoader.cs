@@ -286,10 +286,11 @@ namespace Common
                 if (Named != EndOfSection)
                 {
                     // When the token lies at or after the next comment, the search moves past
-                    // comments until the token comes before one.
+                    // comments until the token comes before one. The text before each comment is
+                    // kept and joined to the text after it.
                     while (EndOfSection >= _StartOfComment)
                     {
-                        Item = Convert.ToString(BitConverter.ToString(_Text, Named, _StartOfComment - Named));
+                        Item += System.Text.Encoding.ASCII.GetString(_Text, Named, _StartOfComment - Named);
                         Named = _EndOfComment + 1;
                         if (EndOfSection <= _EndOfComment)
                         {
@@ -308,8 +309,8 @@ namespace Common
 
                     // Trailing whitespace is trimmed here, and leading whitespace was skipped
                     // above. CR and LF inside the item are removed, so "a\r\nb;" gives "ab".
-                    EndOfSection = FindLastNotOf(" \t\r\n", EndOfSection - 1);
-                    Item = System.Text.Encoding.ASCII.GetString(_Text, Named, EndOfSection - Named + 1); // index of end token
+                    EndOfSection = Math.Max(FindLastNotOf(" \t\r\n", EndOfSection - 1), Named - 1);
+                    Item = (Item + System.Text.Encoding.ASCII.GetString(_Text, Named, EndOfSection - Named + 1)).TrimEnd(' ', '\t'); // index of end token
 
                     Item = Item.Replace("\r", "");
                     Item = Item.Replace("\n", "");

@@ -68,7 +68,7 @@ namespace Common
 					if (status == true) return true;
 
 					// Fail? and this is last one, raise an exception.
-					if (i == 3)
+					if (i == 2)
 					{
 						if (ControlCode == FSCtlValue.FSCTL_LOCK_VOLUME)
 							throw new Exception("[Lock]: Cannot open USB device.");

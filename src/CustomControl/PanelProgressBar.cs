@@ -54,12 +54,12 @@ namespace CustomControl
 
         public PanelProgressBar()
         {
-            // Interval is copied into the timer below, so only its value at construction sets the
-            // tick rate.
+            // Interval is copied into the timer below and again at each RunAnimation. The timer
+            // belongs to components, so disposing the control stops it.
             InitializeComponent();
 
             // 初始進度條用計時器
-            _Timer = new Timer { Interval = this.Interval };
+            _Timer = new Timer(this.components) { Interval = this.Interval };
             _Timer.Tick += Timer_Tick;
         }
         public PanelProgressBar(System.ComponentModel.IContainer container)
@@ -72,7 +72,7 @@ namespace CustomControl
             InitializeComponent();
 
             // 初始進度條用計時器
-            _Timer = new Timer { Interval = this.Interval };
+            _Timer = new Timer(this.components) { Interval = this.Interval };
             _Timer.Tick += Timer_Tick;
         }
 
@@ -86,6 +86,7 @@ namespace CustomControl
             // last frame drawn.
             _Loop = 1;
             this.Visible = true;
+            _Timer.Interval = this.Interval;
             _Timer.Start();
         }
 
@@ -112,22 +113,26 @@ namespace CustomControl
                 // Drawing goes straight to the screen rather than through OnPaint, so a repaint
                 // wipes it until the next tick.
                 using (Graphics g = this.CreateGraphics())
+                using (SolidBrush Back = new SolidBrush(Color.FromArgb(91, 91, 91)), Block = new SolidBrush(MoveColor))
+                using (Pen Frame = new Pen(Color.FromArgb(27, 27, 27), 2))
                 {
                     // Background and frame are repainted on every tick to erase the previous
                     // block.
-                    g.FillRectangle(new SolidBrush(Color.FromArgb(91, 91, 91)), new Rectangle(0, 0, this.Width, this.Height));
-                    g.DrawRectangle(new Pen(Color.FromArgb(27, 27, 27), 2), new Rectangle(0, 0, this.Width, this.Height));
-                    g.FillRectangle(new SolidBrush(MoveColor), new Rectangle(1, 1, (this.Width / MoveLength) - 1, this.Height - 2));
+                    g.FillRectangle(Back, new Rectangle(0, 0, this.Width, this.Height));
+                    g.DrawRectangle(Frame, new Rectangle(0, 0, this.Width, this.Height));
+                    g.FillRectangle(Block, new Rectangle(1, 1, (this.Width / MoveLength) - 1, this.Height - 2));
                 }
                 _Loop = 1;
             }
             else
             {
                 using (Graphics g = this.CreateGraphics())
+                using (SolidBrush Back = new SolidBrush(Color.FromArgb(91, 91, 91)), Block = new SolidBrush(MoveColor))
+                using (Pen Frame = new Pen(Color.FromArgb(27, 27, 27), 2))
                 {
-                    g.FillRectangle(new SolidBrush(Color.FromArgb(91, 91, 91)), new Rectangle(0, 0, this.Width, this.Height));
-                    g.DrawRectangle(new Pen(Color.FromArgb(27, 27, 27), 2), new Rectangle(0, 0, this.Width, this.Height));
-                    g.FillRectangle(new SolidBrush(MoveColor), new Rectangle((1 + _Loop * this.Width / MoveLength), 1, (this.Width / MoveLength) - 1, this.Height - 2));
+                    g.FillRectangle(Back, new Rectangle(0, 0, this.Width, this.Height));
+                    g.DrawRectangle(Frame, new Rectangle(0, 0, this.Width, this.Height));
+                    g.FillRectangle(Block, new Rectangle((1 + _Loop * this.Width / MoveLength), 1, (this.Width / MoveLength) - 1, this.Height - 2));
                 }
                 _Loop++;
             }

@@ -92,10 +92,11 @@ namespace CustomControl
                     this.ForeColor = DisabledForeColor;
                     this.Image = ImageDisabled;
                 }
-                else
+                else if (_ColorHaveBackup)
                 {
                     // Re-enabling restores the colors saved at that first disable; a null
-                    // ImageEnabled leaves the button without an image.
+                    // ImageEnabled leaves the button without an image. A button never disabled
+                    // keeps its colors and image.
                     this.FlatAppearance.MouseDownBackColor = this._MouseDownBackup;
                     this.FlatAppearance.MouseOverBackColor = this._MouseOverBackup;
                     this.BackColor = this._BackBackup;
@@ -295,9 +296,11 @@ namespace CustomControl
 
                         // 繪製圖片
                         if (RadioChecked)
-                            e.Graphics.DrawImageUnscaled(new Bitmap(RadioOnImage, new Size((int)(_width * RadioImageScale / 100), (int)(_height * RadioImageScale / 100))), new Rectangle(_x, _y, _width, _height));
+                            using (Bitmap RadioImage = new Bitmap(RadioOnImage, new Size((int)(_width * RadioImageScale / 100), (int)(_height * RadioImageScale / 100))))
+                                e.Graphics.DrawImageUnscaled(RadioImage, new Rectangle(_x, _y, _width, _height));
                         else
-                            e.Graphics.DrawImageUnscaled(new Bitmap(RadioOffImage, new Size((int)(_width * RadioImageScale / 100), (int)(_height * RadioImageScale / 100))), new Rectangle(_x, _y, _width, _height));
+                            using (Bitmap RadioImage = new Bitmap(RadioOffImage, new Size((int)(_width * RadioImageScale / 100), (int)(_height * RadioImageScale / 100))))
+                                e.Graphics.DrawImageUnscaled(RadioImage, new Rectangle(_x, _y, _width, _height));
                     }
                     break;
                 // CustomLocation lands here, so it gets no base drawing, only the rounded region
@@ -317,9 +320,12 @@ namespace CustomControl
                 // Pixels outside the region, including the outer half of the centered pen, are
                 // clipped.
                 this.Region = new Region(gpath);
-                // The pen width is BorderSize + 1, so the default zero border still draws a
-                // 1-pixel outline.
-                e.Graphics.DrawPath(new Pen(this.FlatAppearance.BorderColor, this.FlatAppearance.BorderSize + 1) { Alignment = PenAlignment.Center }, gpath);
+                // The outline takes FrameColor, and its width is FrameSize + 1, so a zero frame
+                // size still draws a 1-pixel outline.
+                using (Pen FramePen = new Pen(this.FrameColor, this.FrameSize + 1) { Alignment = PenAlignment.Center })
+                {
+                    e.Graphics.DrawPath(FramePen, gpath);
+                }
             }
             #endregion
             #region 還原設定

@@ -65,6 +65,7 @@ namespace Reader
             _SpaceResult = false;
             _VolumnResult = false;
             _Available = false;
+            _WriteProtected = false;
             FreeBytesAvailable = 0;
             TotalBytes = 0;
             TotalFreeBytes = 0;

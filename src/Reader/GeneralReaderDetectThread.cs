@@ -63,7 +63,7 @@ namespace Reader
                 // Bit i of the GetLogicalDrives mask stands for letter 'A' + i.
                 for (int i = 0; i < 32; i++)
                 {
-                    if ((DrivesBits & (1 << i)) > 1)
+                    if ((DrivesBits & (1 << i)) != 0)
                     {
                         DriveName[0] = (char)(Convert.ToByte('A') + i);
                         // Only drives whose type equals _DriveType, removable or fixed, are

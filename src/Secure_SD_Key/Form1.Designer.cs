@@ -104,7 +104,7 @@ namespace Secure_SD_Key
             this.Btn_Drive.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.Btn_Drive.Font = new System.Drawing.Font("Tahoma", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.Btn_Drive.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
-            this.Btn_Drive.FrameColor = System.Drawing.Color.FromArgb(((int)(((byte)(34)))), ((int)(((byte)(34)))), ((int)(((byte)(44)))));
+            this.Btn_Drive.FrameColor = System.Drawing.Color.FromArgb(((int)(((byte)(64)))), ((int)(((byte)(64)))), ((int)(((byte)(64)))));
             this.Btn_Drive.FrameSize = 0;
             this.Btn_Drive.ImageDisabled = null;
             this.Btn_Drive.ImageEnabled = null;
@@ -169,7 +169,7 @@ namespace Secure_SD_Key
             this.Btn_SetPassword.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.Btn_SetPassword.Font = new System.Drawing.Font("Tahoma", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.Btn_SetPassword.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
-            this.Btn_SetPassword.FrameColor = System.Drawing.Color.FromArgb(((int)(((byte)(34)))), ((int)(((byte)(34)))), ((int)(((byte)(44)))));
+            this.Btn_SetPassword.FrameColor = System.Drawing.Color.FromArgb(((int)(((byte)(129)))), ((int)(((byte)(50)))), ((int)(((byte)(149)))));
             this.Btn_SetPassword.FrameSize = 0;
             this.Btn_SetPassword.Image = global::Secure_SD_Key.Properties.Resources.key;
             this.Btn_SetPassword.ImageDisabled = global::Secure_SD_Key.Properties.Resources.key_dis;
@@ -203,7 +203,7 @@ namespace Secure_SD_Key
             this.Btn_RemovePassword.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.Btn_RemovePassword.Font = new System.Drawing.Font("Tahoma", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.Btn_RemovePassword.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
-            this.Btn_RemovePassword.FrameColor = System.Drawing.Color.FromArgb(((int)(((byte)(34)))), ((int)(((byte)(34)))), ((int)(((byte)(44)))));
+            this.Btn_RemovePassword.FrameColor = System.Drawing.Color.FromArgb(((int)(((byte)(129)))), ((int)(((byte)(50)))), ((int)(((byte)(149)))));
             this.Btn_RemovePassword.FrameSize = 0;
             this.Btn_RemovePassword.Image = global::Secure_SD_Key.Properties.Resources.lock2;
             this.Btn_RemovePassword.ImageDisabled = global::Secure_SD_Key.Properties.Resources.lock2_dis;
@@ -237,7 +237,7 @@ namespace Secure_SD_Key
             this.Btn_Status.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.Btn_Status.Font = new System.Drawing.Font("Tahoma", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.Btn_Status.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
-            this.Btn_Status.FrameColor = System.Drawing.Color.FromArgb(((int)(((byte)(34)))), ((int)(((byte)(34)))), ((int)(((byte)(44)))));
+            this.Btn_Status.FrameColor = System.Drawing.Color.FromArgb(((int)(((byte)(129)))), ((int)(((byte)(50)))), ((int)(((byte)(149)))));
             this.Btn_Status.FrameSize = 0;
             this.Btn_Status.Image = global::Secure_SD_Key.Properties.Resources.shield;
             this.Btn_Status.ImageDisabled = global::Secure_SD_Key.Properties.Resources.shield2_dis;

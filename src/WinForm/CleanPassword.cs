@@ -116,7 +116,10 @@ namespace WinForm
                     path.AddArc(rect.X, rect.Y + rect.Height - diameter, diameter, diameter, 90, 90);
                     path.AddLine(rect.X, rect.Height - diameter / 2, rect.X, rect.Y + diameter / 2);
                     path.CloseFigure();
-                    graphics.FillPath(new SolidBrush(color), path);
+                    using (SolidBrush Brush = new SolidBrush(color))
+                    {
+                        graphics.FillPath(Brush, path);
+                    }
                 }
             }
         }

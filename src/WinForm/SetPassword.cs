@@ -274,16 +274,19 @@ namespace WinForm
                     RoundRect.AddLine(Rectangle.X, Rectangle.Height - radius, Rectangle.X, Rectangle.Y + radius);
                     RoundRect.CloseFigure();
 
-                    g.FillPath(new SolidBrush(color), RoundRect);
+                    using (SolidBrush Brush = new SolidBrush(color))
+                    {
+                        g.FillPath(Brush, RoundRect);
+                    }
                 }
             }
         }
 
         private void TextBox_Password_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // Char 13 is the Enter key. It runs the same match check as clicking OK, and that
-            // handler ignores its arguments, so null is passed.
-            if (e.KeyChar == (char)13)
+            // Char 13 is the Enter key. While OK is enabled it runs the same match check as
+            // clicking OK, and that handler ignores its arguments, so null is passed.
+            if (e.KeyChar == (char)13 && !Btn_OK.Disabled)
             {
                 Btn_OK_Click(null, null);
             }

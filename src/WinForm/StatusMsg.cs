@@ -116,7 +116,10 @@ namespace WinForm
                     RoundRect.AddLine(Rectangle.X, Rectangle.Height - radius, Rectangle.X, Rectangle.Y + radius);
                     RoundRect.CloseFigure();
 
-                    g.FillPath(new SolidBrush(color), RoundRect);
+                    using (SolidBrush Brush = new SolidBrush(color))
+                    {
+                        g.FillPath(Brush, RoundRect);
+                    }
                 }
             }
         }

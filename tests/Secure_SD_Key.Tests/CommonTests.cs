@@ -58,9 +58,9 @@ namespace Secure_SD_Key.Tests
         [Fact]
         public void TurnsHexTextIntoNumbersAndBytes()
         {
-            Assert.Equal(new[] { "10", "255", "4096" }, GeneralFunc.HexStringToDecString(" 0A ff\r\n1000"));
+            Assert.Equal(new[] { "10", "255", "4096" }, GeneralFunc.HexStringToDecString(" 0A ff\r\n1000\r\n"));
             Assert.Equal(new[] { "171" }, GeneralFunc.HexStringToDecString("AB"));
-            Assert.Equal(new byte[] { 0x01, 0xFF, 0x7E }, GeneralFunc.HexStringToByteArray("01 FF 7E"));
+            Assert.Equal(new byte[] { 0x01, 0xFF, 0x7E }, GeneralFunc.HexStringToByteArray("01 FF 7E "));
             Assert.Equal("[Error] HexStringToByteArray().", Assert.ThrowsAny<Exception>(() => GeneralFunc.HexStringToByteArray("01 1FF")).Message);
             Assert.ThrowsAny<Exception>(() => GeneralFunc.HexStringToDecString("0x GG"));
         }

@@ -47,6 +47,10 @@ namespace Secure_SD_Key.Tests
                 Assert.Null(Dialog.Password);
                 Assert.Equal("", Password.Text + Confirm.Text);
                 Ui.PumpUntil(() => Ok.Disabled);
+                // Enter in the emptied boxes is ignored while OK is disabled.
+                MethodInfo KeyPress = typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance);
+                KeyPress.Invoke(Confirm, new object[] { new KeyPressEventArgs('\r') });
+                Assert.False(Dialog.Result);
 
                 Password.Text = "abc";
                 Confirm.Text = "abc";
@@ -54,8 +58,7 @@ namespace Secure_SD_Key.Tests
                 // A busy UI thread keeps the watcher waiting on it; closing must not hang then.
                 Thread.Sleep(300);
                 // Enter in a box runs the same check as OK.
-                typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(Confirm, new object[] { new KeyPressEventArgs('\r') });
+                KeyPress.Invoke(Confirm, new object[] { new KeyPressEventArgs('\r') });
                 Assert.True(Dialog.Result);
                 Assert.Equal("abc", Dialog.Password);
                 Assert.False(Dialog.Visible);
@@ -105,6 +108,21 @@ namespace Secure_SD_Key.Tests
         }
 
         [Fact]
+        public void ProgressBarStopsWithItsControl()
+        {
+            using (Form Host = new Form())
+            {
+                PanelProgressBar Bar = new PanelProgressBar();
+                Host.Controls.Add(Bar);
+                Host.Show();
+                Bar.RunAnimation();
+                Bar.Dispose();
+                // A tick after this would draw on the disposed control and throw.
+                Ui.PumpUntil(() => false, 300);
+            }
+        }
+
+        [Fact]
         public void RoundButtonDisabledRestylesAndSwallowsClicks()
         {
             using (Form Host = new Form())
@@ -117,9 +135,13 @@ namespace Secure_SD_Key.Tests
                 Host.Controls.Add(Button);
                 Host.Show();
 
-                // The first assignment, as the designer makes it, only stores the value.
+                // The first assignment, as the designer makes it, only stores the value, and
+                // enabling a button never disabled keeps its colors and image.
                 Button.Disabled = true;
                 Assert.Equal(Color.Purple, Button.BackColor);
+                Button.Disabled = false;
+                Assert.Equal(Color.Purple, Button.BackColor);
+                Assert.Null(Button.Image);
                 Button.Disabled = true;
                 Assert.Equal(Color.Black, Button.BackColor);
                 Assert.Equal(Color.Gray, Button.ForeColor);
@@ -133,6 +155,14 @@ namespace Secure_SD_Key.Tests
                 Assert.Same(On, Button.Image);
                 Button.PerformClick();
                 Assert.Equal(1, Clicks);
+
+                // The outline is drawn in FrameColor.
+                Button.FrameColor = Color.Red;
+                using (Bitmap Shot = new Bitmap(Button.Width, Button.Height))
+                {
+                    Button.DrawToBitmap(Shot, new Rectangle(0, 0, Shot.Width, Shot.Height));
+                    Assert.Equal(Color.Red.ToArgb(), Shot.GetPixel(Shot.Width / 2, 0).ToArgb());
+                }
             }
         }
     }

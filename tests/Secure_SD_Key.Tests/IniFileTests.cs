@@ -1,4 +1,5 @@
 using Common;
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
@@ -17,7 +18,8 @@ namespace Secure_SD_Key.Tests
             "Name=ignored;\r\n" +
             "\r\n" +
             "[Power]\r\n" +
-            "Volt\t= 3.3 ;\r\n";
+            "Volt\t= 3.3 ;\r\n" +
+            "Amp /* max */ = 2 /* A */ ;\r\n";
 
         [Fact]
         public void ParsesSectionsValuesCommentsAndQuotes()
@@ -28,6 +30,7 @@ namespace Secure_SD_Key.Tests
             {
                 Assert.Equal("Secure SD", Ini.ReadIniValue("General", "Name", "x"));
                 Assert.Equal("3.3", Ini.ReadIniValue("Power", "Volt", "x"));
+                Assert.Equal("2", Ini.ReadIniValue("Power", "Amp", "x"));
                 Assert.Equal("x", Ini.ReadIniValue("Power", "Missing", "x"));
                 Assert.Null(Ini.GetIniParameter("Missing"));
                 Assert.Equal(new[] { "Name", "Ports" }, Ini.GetIniParameter("General").Keys);
@@ -91,7 +94,12 @@ namespace Secure_SD_Key.Tests
             Ini.WriteIniValue("Card", "Label", "SDCARD");
             Ini.WriteIniValue("Card", "Size", 64);
             Ini.WriteIniValue("Card", "Label", "NEW");
+            // The file is closed when UpdateFile returns.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            int OpenFiles = Directory.GetFiles("/proc/self/fd").Length;
             Ini.UpdateFile();
+            Assert.Equal(OpenFiles, Directory.GetFiles("/proc/self/fd").Length);
 
             Assert.Equal("[Card]\r\nLabel=NEW;\r\nSize=64;\r\n\r\n", File.ReadAllText(Path, Encoding.Unicode));
             Assert.Equal(new byte[] { 0xFF, 0xFE }, new[] { File.ReadAllBytes(Path)[0], File.ReadAllBytes(Path)[1] });

@@ -42,13 +42,16 @@ namespace Secure_SD_Key.Tests
     static class Ui
     {
         /// <summary>
-        /// Runs the message loop of this thread until Done holds, for ten seconds at most.
+        /// Runs the message loop of this thread until Done holds, for ten seconds at most, or
+        /// for For milliseconds when given.
         /// </summary>
-        public static void PumpUntil(Func<bool> Done)
+        public static void PumpUntil(Func<bool> Done, int For = 0)
         {
             Stopwatch Watch = Stopwatch.StartNew();
             while (!Done())
             {
+                if (For > 0 && Watch.ElapsedMilliseconds >= For)
+                    return;
                 Assert.True(Watch.ElapsedMilliseconds < 10000, "timed out");
                 Application.DoEvents();
                 Thread.Sleep(10);
