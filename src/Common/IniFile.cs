@@ -437,9 +437,9 @@ namespace Common
         /// <param name="RealItemCount"></param>
         public void ReadIniValueToList(String Section, String Parameter, String SplitChar, ref List<string> OutBuffer, int RealItemCount = -1)
         {
-            // Tabs are stripped before splitting, but spaces are kept. A missing parameter reads
-            // as "" and adds one empty item.
-            String TempString = ReadIniValue(Section, Parameter, "").Replace("\t", "");
+            // Tabs and trailing separators are stripped before splitting, but spaces are kept. A
+            // missing parameter reads as "" and adds one empty item.
+            String TempString = ReadIniValue(Section, Parameter, "").Replace("\t", "").TrimEnd(SplitChar.ToCharArray());
 
             int size = TempString.IndexOf(SplitChar);
             if (size != -1)                                     // if 1st data exist, then parser.

@@ -42,11 +42,15 @@ namespace Secure_SD_Key.Tests
         public void SplitsListValues()
         {
             string Path = Ui.TempFile();
-            File.WriteAllText(Path, "[List]\r\nSizes=1,2,,\t3;\r\n", Encoding.Unicode);
+            File.WriteAllText(Path, "[List]\r\nSizes=1,2,,\t3;\r\nEnds=1,2,;\r\n", Encoding.Unicode);
             IniFile Ini = new IniFile(Path);
             List<string> Items = new List<string>();
             Ini.ReadIniValueToList("List", "Sizes", ",", ref Items);
             Assert.Equal(new[] { "1", "2", "3" }, Items);
+
+            Items.Clear();
+            Ini.ReadIniValueToList("List", "Ends", ",", ref Items);
+            Assert.Equal(new[] { "1", "2" }, Items);
 
             Items.Clear();
             Ini.ReadIniValueToList("List", "Sizes", ",", ref Items, 2);
