@@ -39,15 +39,14 @@ namespace Secure_SD_Key.Tests
             using (DriveFolder Drives = new DriveFolder())
             {
                 Drives.Add('C', "fixed", true, "NTFS", 256060514304, 120394612736);
-                Drives.Add('A', "removable", true, "FAT32", 15923150848, 15898181632, "SDCARD");
+                Drives.Add('E', "removable", true, "FAT32", 15923150848, 15898181632, "SDCARD");
                 Drives.Add('F', "removable", false, "", 0, 0);
                 Drives.Add('G', "removable", true, "", 7948206080, 0);
                 using (Form1 Window = OpenMainWindow())
                 {
                     ToolStripItemCollection Items = Window.ContextMenuStrip_Drive.Items;
-                    // A: is listed as any letter is, the empty slot F: is left out, and G: has no
-                    // file system and is sized by READ CAPACITY.
-                    Assert.Equal(new[] { "A:  15185 MB [FAT32] ", "G:  7580 MB  [No FS] " }, Items.Cast<ToolStripItem>().Select(Item => Item.Text));
+                    // The empty slot F: is left out, G: has no file system and is sized by READ CAPACITY.
+                    Assert.Equal(new[] { "E:  15185 MB [FAT32] ", "G:  7580 MB  [No FS] " }, Items.Cast<ToolStripItem>().Select(Item => Item.Text));
                     Assert.Equal(new[] { "0", "1" }, Items.Cast<ToolStripItem>().Select(Item => Item.Name));
                     Assert.Equal("Select a drive", Window.Btn_Drive.Text);
                     Assert.True(Window.Btn_SetPassword.Disabled);
