@@ -122,8 +122,6 @@ namespace Common
                 RetState = WindowsAPI.DeviceIoControl(Handle, ControlCode, InBufferPtr, InBufferSize,
                                                                OutBufferPtr, OutBufferSize, ref BytesReturned, lpOverlapped);
 
-                int tmp = Marshal.GetLastWin32Error();
-
                 // All OutBufferSize bytes are copied back, but only the first BytesReturned bytes
                 // come from the driver.
                 Marshal.Copy(OutBufferPtr, OutBuffer, 0, (int)OutBufferSize);

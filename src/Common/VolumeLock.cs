@@ -52,7 +52,6 @@ namespace Common
 		{
 			UInt32 tempOut = 0;
 			bool status;
-			UInt32 err;
 			// Before Windows 7 no control code is sent and false is returned.
 			if (GeneralFunc.IsWindows7Greater())
 			{
@@ -62,8 +61,6 @@ namespace Common
 					// Lock & Unlock USBDisk Drive
 					status = WindowsAPI.DeviceIoControl(_Handle, ControlCode, IntPtr.Zero, 0x0000, IntPtr.Zero, 0x0000, ref tempOut, IntPtr.Zero);
 
-					//get error code
-					err = (uint)Marshal.GetLastWin32Error();
 					// OK!
 					if (status == true) return true;
 

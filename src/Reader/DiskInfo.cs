@@ -259,7 +259,6 @@ namespace Reader
             UInt32 Dummy = 0;
             bool Result = SDK.WindowsAPI.DeviceIoControl(IntPtrHandle, (new SDK.WindowsAPI()).FSCTL_IS_VOLUME_MOUNTED,
                                                             IntPtr.Zero, 0, IntPtr.Zero, 0, ref Dummy, IntPtr.Zero);
-            int Fail = Marshal.GetLastWin32Error();
             if (Result)
                 return true;
             else
