@@ -478,10 +478,9 @@ namespace Common
             // items throws. Extra items are trimmed from the end.
             if (OutBuffer.Count < RealItemCount)                // The number of real data is unmatch to read information.
             {
-                Exception MissPar = new Exception("[Ini File Error] " + _FileName + "\n : Actual integer count = " +
-                                                   OutBuffer.Count.ToString() + ", not " + RealItemCount.ToString() +
-                                                   " when Read \"" + Parameter + "\" in the [" + Section + "].");
-                throw MissPar;
+                throw new Exception("[Ini File Error] " + _FileName + "\n : Actual integer count = " +
+                                     OutBuffer.Count.ToString() + ", not " + RealItemCount.ToString() +
+                                     " when Read \"" + Parameter + "\" in the [" + Section + "].");
           
             }
 

@@ -158,11 +158,9 @@ namespace Common
             // A '/' as the last byte throws.
             if (CommentPos >= _Text.Length)
             { 
-                Exception MissPar = new Exception("[Ini File Error] " + _FileName + "\n : Missing " + "'/'" + " on line = " +
-                                                  (CulculateErrorLinePosition("\n", CommentPos)).ToString() +
-                                                  ".");
-
-                throw MissPar;
+                throw new Exception("[Ini File Error] " + _FileName + "\n : Missing " + "'/'" + " on line = " +
+                                    (CulculateErrorLinePosition("\n", CommentPos)).ToString() +
+                                    ".");
             }
 
             char CommentType = Convert.ToChar(_Text[CommentPos]);           //check comment type
@@ -188,20 +186,17 @@ namespace Common
                            
 
 
-                            Exception MissPar = new Exception("[Ini File Error] " + _FileName + "\n : Missing " + "'/'" + " on line = " +
-                                                  (CulculateErrorLinePosition("\n", CommentPos)).ToString() +
-                                                  ".");
-                            throw MissPar;
+                            throw new Exception("[Ini File Error] " + _FileName + "\n : Missing " + "'/'" + " on line = " +
+                                                (CulculateErrorLinePosition("\n", CommentPos)).ToString() +
+                                                ".");
                         }
 
                     }
                     else
                     {
-                        Exception MissPar = new Exception("[Ini File Error] " + _FileName + "\n : Missing " + "'*'" + " on line = " +
-                                                           (CulculateErrorLinePosition("\n", CommentPos)).ToString() +
-                                                           ".");
-
-                        throw MissPar;
+                        throw new Exception("[Ini File Error] " + _FileName + "\n : Missing " + "'*'" + " on line = " +
+                                             (CulculateErrorLinePosition("\n", CommentPos)).ToString() +
+                                             ".");
                     }
 
                 case '/':
@@ -216,11 +211,9 @@ namespace Common
                     break;
 
                 default:
-                    Exception MisComment = new Exception("[Ini File Error] " + _FileName + "\n : Missing " + "'/'" + " on line = " +
-                                                          (CulculateErrorLinePosition("\n", CommentPos)).ToString() +
-                                                          ".");
-
-                    throw MisComment;
+                    throw new Exception("[Ini File Error] " + _FileName + "\n : Missing " + "'/'" + " on line = " +
+                                         (CulculateErrorLinePosition("\n", CommentPos)).ToString() +
+                                         ".");
             
             }
 

@@ -63,8 +63,7 @@ namespace Common
             _FileHandle = WindowsAPI.CreateFile(FileName, DesiredAccess, ShareMode, IntPtr.Zero, CreationDisposition, 0x80, IntPtr.Zero);     // FILE_ATTRIBUTE_NORMAL
             if (_FileHandle == new IntPtr(-1))
             {
-                Exception MissPar = new Exception("[Error] : Can't open file " + _FileName + ".");
-                throw MissPar;
+                throw new Exception("[Error] : Can't open file " + _FileName + ".");
             }
         }
 
@@ -136,8 +135,7 @@ namespace Common
                                         IntPtr.Zero,
                                         From))
             {
-                Exception MissPar = new Exception("[Error] : Cannot set file pointer, " + _FileName + ".");
-                throw MissPar;
+                throw new Exception("[Error] : Cannot set file pointer, " + _FileName + ".");
 
             }
 
@@ -154,8 +152,7 @@ namespace Common
 
             if (!WindowsAPI.GetFileSizeEx(_FileHandle, out Size))
             {
-                Exception MissPar = new Exception("[Error] : Can't Get File Size, " + _FileName + ".");
-                throw MissPar;
+                throw new Exception("[Error] : Can't Get File Size, " + _FileName + ".");
 
             }
 
@@ -186,9 +183,7 @@ namespace Common
 
             if (Ret == false)
             {
-                Exception MissPar = new Exception("[Error] : Cannot read file, " + _FileName + ".");
-
-                throw MissPar;
+                throw new Exception("[Error] : Cannot read file, " + _FileName + ".");
             }
 
             return Ret;
