@@ -73,7 +73,7 @@ namespace Common
         public void Close()
         {
             // Closing twice is a no-op, which Dispose relies on.
-            if ((int)_FileHandle == -1)
+            if (_FileHandle == new IntPtr(-1))
             {
                 return;
             }

@@ -104,9 +104,8 @@ namespace Common
 
         public double Random()                          // random number in [0,1)-real interval
         {
-            uint MaxValue = 0xFFFFFFFF;
             // Dividing by 2^32 keeps the result in [0, 1).
-            return this.BRandom() * (1.0 / ((double)MaxValue + 1.0));
+            return this.BRandom() * (1.0 / (uint.MaxValue + 1.0));
         }
 
 

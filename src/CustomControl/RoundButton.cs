@@ -314,7 +314,7 @@ namespace CustomControl
             #region 繪製外框
             // The region is rebuilt on every paint from the client rectangle, so a resize or a new
             // Radius takes effect at the next paint.
-            using (GraphicsPath gpath = RoundedRect(new Rectangle(this.ClientRectangle.X, this.ClientRectangle.Y, this.ClientRectangle.Width, this.ClientRectangle.Height), this.Radius))
+            using (GraphicsPath gpath = RoundedRect(this.ClientRectangle, this.Radius))
             {
                 e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
                 // Pixels outside the region, including the outer half of the centered pen, are

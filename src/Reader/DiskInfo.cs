@@ -89,7 +89,7 @@ namespace Reader
             SerialNumber = SerialNum;
             FileSysFlags = FileSysFlag;
 
-            if ((FileSysFlags & (ulong)ConstDefine.FILE_READ_ONLY_VOLUME) != 0)
+            if ((FileSysFlags & ConstDefine.FILE_READ_ONLY_VOLUME) != 0)
                 _WriteProtected = true;
 
             string FSName = bufFileSysName.ToString();

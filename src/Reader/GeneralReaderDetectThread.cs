@@ -65,7 +65,7 @@ namespace Reader
                 {
                     if ((DrivesBits & (1 << i)) != 0)
                     {
-                        DriveName[0] = (char)(Convert.ToByte('A') + i);
+                        DriveName[0] = (char)('A' + i);
                         // Only drives whose type equals _DriveType, removable or fixed, are
                         // examined.
                         if ((SDK.WindowsAPI.GetDriveType(DriveName.ToString()) == ConstDefine.DRIVE_REMOVABLE && _DriveType == ConstDefine.DRIVE_REMOVABLE) ||

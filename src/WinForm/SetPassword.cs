@@ -284,9 +284,9 @@ namespace WinForm
 
         private void TextBox_Password_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // Char 13 is the Enter key. While OK is enabled it runs the same match check as
-            // clicking OK, and that handler ignores its arguments, so null is passed.
-            if (e.KeyChar == (char)13 && !Btn_OK.Disabled)
+            // While OK is enabled, Enter runs the same match check as clicking OK, and that
+            // handler ignores its arguments, so null is passed.
+            if (e.KeyChar == (char)Keys.Enter && !Btn_OK.Disabled)
             {
                 Btn_OK_Click(null, null);
             }
