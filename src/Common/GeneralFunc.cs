@@ -120,27 +120,26 @@ namespace Common
             List<string> DataList = new List<string>();
             try
             {
-                string PackTmp = SourceData.ToString();
                 // Line breaks become spaces so that multi-line input splits the same way as
                 // single-line input, and trailing spaces are dropped.
-                PackTmp = PackTmp.Replace("\r\n", " ").TrimEnd(' ');
-                int start = Find_first_not_of(PackTmp, " ", 0);
+                string HexText = SourceData.ToString().Replace("\r\n", " ").TrimEnd(' ');
+                int start = Find_first_not_of(HexText, " ", 0);
                 if(start != -1) 
                 {
-                    int end = PackTmp.IndexOf(" ", start);
+                    int end = HexText.IndexOf(" ", start);
                     while (end != -1)
                     {
-                        DataList.Add(Convert.ToUInt32(PackTmp.Substring(start, end - start), 16).ToString());
-                        start = Find_first_not_of(PackTmp, " ", end + 1);
-                        end = PackTmp.IndexOf(" ", start);
+                        DataList.Add(Convert.ToUInt32(HexText.Substring(start, end - start), 16).ToString());
+                        start = Find_first_not_of(HexText, " ", end + 1);
+                        end = HexText.IndexOf(" ", start);
                     }
                     // The last token has no trailing space, so it is taken up to the end of the
                     // string.
-                    DataList.Add(Convert.ToUInt32(PackTmp.Substring(start, PackTmp.Length - start), 16).ToString());
+                    DataList.Add(Convert.ToUInt32(HexText.Substring(start, HexText.Length - start), 16).ToString());
                 }
                 else
                 {
-                    DataList.Add(Convert.ToUInt32(PackTmp, 16).ToString());
+                    DataList.Add(Convert.ToUInt32(HexText, 16).ToString());
                 }
             }
             catch(Exception)
@@ -163,23 +162,22 @@ namespace Common
             byte[] byteRTN;
             try
             {
-                string PackTmp = SourceData;
-                PackTmp = PackTmp.Replace("\r\n", " ").TrimEnd(' ');
-                int start = Find_first_not_of(PackTmp, " ", 0);
+                string HexText = SourceData.Replace("\r\n", " ").TrimEnd(' ');
+                int start = Find_first_not_of(HexText, " ", 0);
                 if (start != -1)
                 {
-                    int end = PackTmp.IndexOf(" ", start);
+                    int end = HexText.IndexOf(" ", start);
                     while (end != -1)
                     {
-                        DataList.Add(Convert.ToUInt32(PackTmp.Substring(start, end - start), 16).ToString());
-                        start = Find_first_not_of(PackTmp, " ", end + 1);
-                        end = PackTmp.IndexOf(" ", start);
+                        DataList.Add(Convert.ToUInt32(HexText.Substring(start, end - start), 16).ToString());
+                        start = Find_first_not_of(HexText, " ", end + 1);
+                        end = HexText.IndexOf(" ", start);
                     }
-                    DataList.Add(Convert.ToUInt32(PackTmp.Substring(start, PackTmp.Length - start), 16).ToString());
+                    DataList.Add(Convert.ToUInt32(HexText.Substring(start, HexText.Length - start), 16).ToString());
                 }
                 else
                 {
-                    DataList.Add(Convert.ToUInt32(PackTmp, 16).ToString());
+                    DataList.Add(Convert.ToUInt32(HexText, 16).ToString());
                 }
 
                 byteRTN = new byte[DataList.Count];
@@ -260,18 +258,18 @@ namespace Common
         /// <returns></returns>
         public static OutType ReverseValue<InType, OutType>(InType Value)
         {
-            TypeConverter tMethodID = TypeDescriptor.GetConverter(Value);
+            TypeConverter Converter = TypeDescriptor.GetConverter(Value);
             OutType RTNDataobj = default(OutType);
-            if(tMethodID.CanConvertTo(typeof(UInt32)))
+            if(Converter.CanConvertTo(typeof(UInt32)))
             {
-                uint pValue = (uint)tMethodID.ConvertTo(Value, typeof(UInt32));
+                uint pValue = (uint)Converter.ConvertTo(Value, typeof(UInt32));
                 byte[] TmpData = BitConverter.GetBytes(pValue);
                 Array.Reverse(TmpData);
-                uint SourceData = BitConverter.ToUInt32(TmpData, 0);
-                tMethodID = TypeDescriptor.GetConverter(SourceData);
-                if (tMethodID.CanConvertTo(typeof(OutType)))
+                uint ReversedValue = BitConverter.ToUInt32(TmpData, 0);
+                Converter = TypeDescriptor.GetConverter(ReversedValue);
+                if (Converter.CanConvertTo(typeof(OutType)))
                 {
-                    RTNDataobj = (OutType)tMethodID.ConvertTo(SourceData, typeof(OutType));
+                    RTNDataobj = (OutType)Converter.ConvertTo(ReversedValue, typeof(OutType));
                     return RTNDataobj;
                 }
             }

@@ -240,54 +240,54 @@ namespace Common
             // Reads from the position up to EndToken, trimmed, skipping comments. For ']' it first
             // jumps past the next '['.
             Item = "";
-            int Named = _Position;
+            int Start = _Position;
 
             if (EndToken == ']')
             {
-                Named = Find("[", Named);
-                if (Named == -1)
+                Start = Find("[", Start);
+                if (Start == -1)
                 {
                     _Position = _Text.Length;
                     return;
                 }
 
-                _Position = Named =  Named + 1;
+                _Position = Start =  Start + 1;
             }
 
-            Named = FindFirstNotOf(" \t\r\n", Named);             //find data section
+            Start = FindFirstNotOf(" \t\r\n", Start);             //find data section
 
-            if (Named == -1)                                     // if nothing found, return, set position to max, this means end of text
+            if (Start == -1)                                     // if nothing found, return, set position to max, this means end of text
             {
                 _Position = _Text.Length;
                 return;
             }
 
-            _Position = Named;                                      //set position to new "position/-1"
+            _Position = Start;                                      //set position to new "position/-1"
 
             // During key or value reads, a '[' marks the next section. Item stays empty and the
             // position stays on '[', so GetParameter stops and Load finds the section.
-            if (_Text[Named] == Convert.ToByte('[') && EndToken != ']')
+            if (_Text[Start] == Convert.ToByte('[') && EndToken != ']')
             {
                 return;
             }
 
 
 
-            Int32 EndOfSection = Array.IndexOf(_Text, Convert.ToByte(EndToken), Named);
+            Int32 EndOfSection = Array.IndexOf(_Text, Convert.ToByte(EndToken), Start);
             if (EndOfSection != -1)                             // search ends token are found
             {
-                if (Named != EndOfSection)
+                if (Start != EndOfSection)
                 {
                     // When the token lies at or after the next comment, the search moves past
                     // comments until the token comes before one. The text before each comment is
                     // kept and joined to the text after it.
                     while (EndOfSection >= _StartOfComment)
                     {
-                        Item += System.Text.Encoding.ASCII.GetString(_Text, Named, _StartOfComment - Named);
-                        Named = _EndOfComment + 1;
+                        Item += System.Text.Encoding.ASCII.GetString(_Text, Start, _StartOfComment - Start);
+                        Start = _EndOfComment + 1;
                         if (EndOfSection <= _EndOfComment)
                         {
-                            EndOfSection = Array.IndexOf(_Text, Convert.ToByte(EndToken), Named);
+                            EndOfSection = Array.IndexOf(_Text, Convert.ToByte(EndToken), Start);
                             if (EndOfSection == -1)                         // there is no end token (',' or =, :) in the rest of text
                             {
                                 throw new Exception("[Ini File Error] " + _FileName + "\n : Missing " + EndToken.ToString() + " on line = " + ( CulculateErrorLinePosition("\n", _Text.Length)).ToString() + ".");
@@ -302,8 +302,8 @@ namespace Common
 
                     // Trailing whitespace is trimmed here, and leading whitespace was skipped
                     // above. CR and LF inside the item are removed, so "a\r\nb;" gives "ab".
-                    EndOfSection = Math.Max(FindLastNotOf(" \t\r\n", EndOfSection - 1), Named - 1);
-                    Item = (Item + System.Text.Encoding.ASCII.GetString(_Text, Named, EndOfSection - Named + 1)).TrimEnd(' ', '\t'); // index of end token
+                    EndOfSection = Math.Max(FindLastNotOf(" \t\r\n", EndOfSection - 1), Start - 1);
+                    Item = (Item + System.Text.Encoding.ASCII.GetString(_Text, Start, EndOfSection - Start + 1)).TrimEnd(' ', '\t'); // index of end token
 
                     Item = Item.Replace("\r", "");
                     Item = Item.Replace("\n", "");
@@ -470,21 +470,21 @@ namespace Common
         /// </summary>
         private int CulculateErrorLinePosition(string SearchKey, int EndPosition)
         {
-            int Named = 0;
-            int TempValue = 0;
+            int Index = 0;
+            int LineCount = 0;
 
-            while (Named <= _Text.Length)
+            while (Index <= _Text.Length)
             {
-                Named = System.Text.Encoding.ASCII.GetString(_Text).IndexOf(SearchKey, Named, EndPosition-Named);
-                if (Named == -1)
+                Index = System.Text.Encoding.ASCII.GetString(_Text).IndexOf(SearchKey, Index, EndPosition-Index);
+                if (Index == -1)
                 {
                     break;
                 }
-                TempValue++;
-                Named = Named + 1;
+                LineCount++;
+                Index = Index + 1;
             }
 
-            return TempValue;
+            return LineCount;
         }
 
         /// <summary>

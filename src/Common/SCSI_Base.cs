@@ -38,8 +38,8 @@ namespace Common
         public void Init_scsi_struct(CommandBlockWrapper CBW, IntPtr pDataBuff, UInt32 TimeOutSecond, ref byte[] StructurePtr)
         {
             // StructurePtr must hold at least this many bytes, or Marshal.Copy throws.
-            int CBW_Size = Marshal.SizeOf(typeof(SCSI_PASS_THROUGH_DIRECT_WITH_BUFFER));
-            IntPtr unmanagedBlock = Marshal.AllocHGlobal(CBW_Size);
+            int StructureSize = Marshal.SizeOf(typeof(SCSI_PASS_THROUGH_DIRECT_WITH_BUFFER));
+            IntPtr unmanagedBlock = Marshal.AllocHGlobal(StructureSize);
 
             SCSI_PASS_THROUGH_DIRECT_WITH_BUFFER StructurePoint = new SCSI_PASS_THROUGH_DIRECT_WITH_BUFFER();
 
@@ -90,7 +90,7 @@ namespace Common
                 StructurePoint.sptd.ScsiStatus = 0xFF;
                 Marshal.StructureToPtr(StructurePoint, unmanagedBlock, false);
                 // The marshalled bytes are the request sent later as the DeviceIoControl input.
-                Marshal.Copy(unmanagedBlock, StructurePtr, 0, CBW_Size);
+                Marshal.Copy(unmanagedBlock, StructurePtr, 0, StructureSize);
             }
             catch (Exception)
             {

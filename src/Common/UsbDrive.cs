@@ -11,10 +11,9 @@ namespace Common
 	public class UsbDrive : IDisposable
 	{
 		/// <summary>
-		/// Also passed to CreateFile as the attribute flags, where 128 (0x80) is
-		/// FILE_ATTRIBUTE_NORMAL.
+		/// The attribute flags passed to CreateFile.
 		/// </summary>
-		private const uint MAX_SECTOR_COUNT = 128;
+		private const uint FILE_ATTRIBUTE_NORMAL = 128;
 
 		public const byte SCSI_IOCTL_DATA_IN = 1;
 		public const byte SCSI_IOCTL_DATA_OUT = 0;
@@ -62,7 +61,7 @@ namespace Common
 			_LastDiskName = DiskName;
 
 			// Open handle to USB disk
-			_DiskHandle = SDK.WindowsAPI.CreateFile(DiskName, 0xC0000000/*GENERIC_READ | GENERIC_WRITE*/, 0x00000003/*FILE_SHARE_READ | FILE_SHARE_WRITE*/, IntPtr.Zero, 0x00000003/*OPEN_EXISTING*/, MAX_SECTOR_COUNT, IntPtr.Zero);
+			_DiskHandle = SDK.WindowsAPI.CreateFile(DiskName, 0xC0000000/*GENERIC_READ | GENERIC_WRITE*/, 0x00000003/*FILE_SHARE_READ | FILE_SHARE_WRITE*/, IntPtr.Zero, 0x00000003/*OPEN_EXISTING*/, FILE_ATTRIBUTE_NORMAL, IntPtr.Zero);
 			// -1 is INVALID_HANDLE_VALUE; every open/closed check in this class compares against
 			// it.
 			if (_DiskHandle == new IntPtr(-1))
@@ -117,7 +116,7 @@ namespace Common
 		public uint ReadCapacity()
 		{
 			UInt32 uDataSize = 0;
-			UInt32 _CapacitySize = 0;
+			UInt32 CapacitySize = 0;
 			UInt32 length = (UInt32)Marshal.SizeOf(default(SCSI_PASS_THROUGH_DIRECT_WITH_BUFFER));
 
 			// Read limit capacity SCSI_OP_READ_CAPACITY 
@@ -134,13 +133,13 @@ namespace Common
 			Byte[] data = new Byte[512];
 			Byte[] buffer = new Byte[512];
 			// Unmanaged buffer that receives the returned data; freed in finally on every path.
-			IntPtr buffer_1 = Marshal.AllocHGlobal(buffer.Length); ;
+			IntPtr pDataBuff = Marshal.AllocHGlobal(buffer.Length);
 			SCSI_Base mySCSI = new SCSI_Base();
 
 			try
 			{
 				// Fill data
-				mySCSI.Init_scsi_struct(cbw, buffer_1, 2, ref data);
+				mySCSI.Init_scsi_struct(cbw, pDataBuff, 2, ref data);
 
 				//Execute read capacity command
 				if (!mySCSI.Dev_io_ctl(_DiskHandle, ioctlCode, ref data, length, ref data, length, ref uDataSize, IntPtr.Zero))
@@ -149,22 +148,22 @@ namespace Common
 				}
 
 				// Get data
-				Marshal.Copy(buffer_1, buffer, 0, (int)length);
+				Marshal.Copy(pDataBuff, buffer, 0, (int)length);
 
 				// Covert Read capacity return to achorStorage size data
-				UInt32 tmpnumerb = GeneralFunc.ReverseValue<UInt32, UInt32>(BitConverter.ToUInt32(buffer, 0));
+				UInt32 LastBlockAddress = GeneralFunc.ReverseValue<UInt32, UInt32>(BitConverter.ToUInt32(buffer, 0));
 				// The first four bytes hold the big-endian last block address, so the block count
 				// is one more, e.g. 0x003FFFFF gives 4194304 blocks; zero is kept as zero.
-				if (tmpnumerb != 0)
+				if (LastBlockAddress != 0)
 				{
-					_CapacitySize = tmpnumerb + 1;
+					CapacitySize = LastBlockAddress + 1;
 				}
 				else
 				{
-					_CapacitySize = 0;
+					CapacitySize = 0;
 				}
 
-				return _CapacitySize;
+				return CapacitySize;
 			}
 			catch (Exception)
 			{
@@ -173,7 +172,7 @@ namespace Common
 			finally
 			{
 				// Free memory
-				Marshal.FreeHGlobal(buffer_1);
+				Marshal.FreeHGlobal(pDataBuff);
 			}
 		}
 
@@ -223,26 +222,26 @@ namespace Common
 			cbw.CommandBlockLength = CDB10GENERIC_LENGTH;
 			cbw.CommandBlock_16[0] = SCSIOP_VENDOR_SD_LOCK_UNLOCK;
 			Byte[] data = new Byte[512];
-			IntPtr buffer_1 = Marshal.AllocHGlobal(Block.Length);
+			IntPtr pDataBuff = Marshal.AllocHGlobal(Block.Length);
 			SCSI_Base mySCSI = new SCSI_Base();
 
 			try
 			{
-				Marshal.Copy(Block, 0, buffer_1, Block.Length);
-				mySCSI.Init_scsi_struct(cbw, buffer_1, 2, ref data);
+				Marshal.Copy(Block, 0, pDataBuff, Block.Length);
+				mySCSI.Init_scsi_struct(cbw, pDataBuff, 2, ref data);
 
 				if (!mySCSI.Dev_io_ctl(_DiskHandle, ioctlCode, ref data, length, ref data, length, ref uDataSize, IntPtr.Zero))
 				{
 					throw new Exception("[Error] : The card refused the password command (error " + Marshal.GetLastWin32Error() + ").");
 				}
 
-				Marshal.Copy(buffer_1, Block, 0, Block.Length);
+				Marshal.Copy(pDataBuff, Block, 0, Block.Length);
 				return Block;
 			}
 			finally
 			{
 				// Free memory
-				Marshal.FreeHGlobal(buffer_1);
+				Marshal.FreeHGlobal(pDataBuff);
 			}
 		}
 

@@ -84,7 +84,7 @@ namespace Reader
             _VolumnResult = SDK.WindowsAPI.GetVolumeInformation(sHead, bufVolumnName, 256,
                 out SerialNum, out MaxComponent, out FileSysFlag, bufFileSysName, 256);
             // The error is read straight after the call, before another call can replace it.
-            int Fail = Marshal.GetLastWin32Error(); 
+            int LastError = Marshal.GetLastWin32Error(); 
             MaxComponentLen = MaxComponent;
             SerialNumber = SerialNum;
             FileSysFlags = FileSysFlag;
@@ -100,10 +100,10 @@ namespace Reader
             Common.UsbDrive MyDrive = new Common.UsbDrive(@"\\.\" + DriveName, IsNTFS);
             // Any failure other than not-ready still marks the drive available, so a volume
             // without a file system is still listed.
-            if (Fail != ConstDefine.ERROR_NOT_READY)
+            if (LastError != ConstDefine.ERROR_NOT_READY)
                 _Available = true;
 
-            bool Use_VendorInterface = MyDrive.GetLockStatus();
+            bool VolumeLocked = MyDrive.GetLockStatus();
             if (MyDrive.IsOpen())
             {
                 // Free space is queried only for NTFS or when the mounted check succeeds.
@@ -111,19 +111,19 @@ namespace Reader
                 {
                     // When GetLockStatus returned true, the space query runs between
                     // ForceLockControl(false) and ForceLockControl(true).
-                    if (Use_VendorInterface)
+                    if (VolumeLocked)
                         MyDrive.ForceLockControl(false);
 
                     ulong FreeBytesToCaller, TotalBytesToCaller, FreeBytesToDisk;
                     _SpaceResult = SDK.WindowsAPI.GetDiskFreeSpaceEx(DriveName, 
                         out FreeBytesToCaller, out TotalBytesToCaller, out FreeBytesToDisk);
-                    Fail = Marshal.GetLastWin32Error();
+                    LastError = Marshal.GetLastWin32Error();
 
                     FreeBytesAvailable = FreeBytesToCaller;
                     TotalBytes = TotalBytesToCaller;
                     TotalFreeBytes = FreeBytesToDisk;
 
-                    if (Use_VendorInterface)
+                    if (VolumeLocked)
                         MyDrive.ForceLockControl(true);
 
                     if (_SpaceResult == true)
@@ -132,7 +132,7 @@ namespace Reader
                     }
                     else
                     {
-                        if (Fail != ConstDefine.ERROR_NOT_READY)
+                        if (LastError != ConstDefine.ERROR_NOT_READY)
                         {
                             // ReadCapacity is taken as a count of 512-byte sectors, e.g. 15523840
                             // × 512 = 7948206080 bytes.
@@ -145,7 +145,7 @@ namespace Reader
 
             // Whichever path ran, ForceLockControl(false) is called again before the drive is
             // disposed.
-            if (Use_VendorInterface)
+            if (VolumeLocked)
                 MyDrive.ForceLockControl(false);
 
             if (_VolumnResult == true)
