@@ -285,7 +285,7 @@ namespace Common
 
                 if (IniText.End() == false)
                 {
-                    System.Collections.Generic.Dictionary<string, string> Param = new Dictionary<string, string>(); ;
+                    System.Collections.Generic.Dictionary<string, string> Param = new Dictionary<string, string>();
 
                     IniText.GetParameter(ref Param);
 
@@ -369,9 +369,7 @@ namespace Common
             {
                 if (this._SectionMap[Section].ContainsKey(Parameter) == true)
                 {
-                    TempDictionary = this._SectionMap[Section];
-                    TempDictionary[Parameter] = Value.ToString();
-                    this._SectionMap[Section] = TempDictionary;
+                    this._SectionMap[Section][Parameter] = InValue;
                 }
                 else
                 {
