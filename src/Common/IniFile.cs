@@ -407,13 +407,13 @@ namespace Common
                 // quote included, is returned.
                 if (RetStr.Length > 0 && RetStr.Substring(0, 1) == "\"")
                 {
-                    int EngStingPos;
+                    int EndQuotePos;
 
-                    EngStingPos = RetStr.IndexOf("\"", 1);
+                    EndQuotePos = RetStr.IndexOf("\"", 1);
 
-                    if (EngStingPos != -1)
+                    if (EndQuotePos != -1)
                     {
-                        return RetStr.Substring(1, EngStingPos-1);
+                        return RetStr.Substring(1, EndQuotePos-1);
                     }
                 }
 
