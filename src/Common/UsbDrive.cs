@@ -213,7 +213,7 @@ namespace Common
 		{
 			UInt32 uDataSize = 0;
 			UInt32 length = (UInt32)Marshal.SizeOf(default(SCSI_PASS_THROUGH_DIRECT_WITH_BUFFER));
-			uint ioctlCode = new SCSI_Base().IOCTL_SCSI_PASS_THROUGH_DIRECT;
+			SCSI_Base mySCSI = new SCSI_Base();
 			UsbMassStorageDevice.CommandBlockWrapper cbw = new UsbMassStorageDevice.CommandBlockWrapper();
 			cbw.CommandBlock_16 = new Byte[16];
 			cbw.DataTransferLength = (UInt32)Block.Length;
@@ -223,14 +223,13 @@ namespace Common
 			cbw.CommandBlock_16[0] = SCSIOP_VENDOR_SD_LOCK_UNLOCK;
 			Byte[] data = new Byte[512];
 			IntPtr pDataBuff = Marshal.AllocHGlobal(Block.Length);
-			SCSI_Base mySCSI = new SCSI_Base();
 
 			try
 			{
 				Marshal.Copy(Block, 0, pDataBuff, Block.Length);
 				mySCSI.Init_scsi_struct(cbw, pDataBuff, 2, ref data);
 
-				if (!mySCSI.Dev_io_ctl(_DiskHandle, ioctlCode, ref data, length, ref data, length, ref uDataSize, IntPtr.Zero))
+				if (!mySCSI.Dev_io_ctl(_DiskHandle, mySCSI.IOCTL_SCSI_PASS_THROUGH_DIRECT, ref data, length, ref data, length, ref uDataSize, IntPtr.Zero))
 				{
 					throw new Exception("[Error] : The card refused the password command (error " + Marshal.GetLastWin32Error() + ").");
 				}
